@@ -286,7 +286,8 @@ public class CameraAdjust : MonoBehaviour { //for a cozy environment and better 
 	void CamUpdate() {
 		// The aspect is read from whichever camera is active, so the map camera is refitted
 		// instead while the map shows.
-		if(deltaRes != camCurrent.aspect) {
+		// The refit waits for a running move, since UpdateHV would skip it.
+		if(deltaRes != camCurrent.aspect && !moving) {
 			if(mainEnable)
 				UpdateHV(expectedHalfWidthViewPort);
 			else

@@ -12,11 +12,12 @@ public class CameraController : MonoBehaviour { // a simple script that should e
 
 	
 	/// <summary>
-	/// A second instance destroys the existing one's component and does not register itself.
+	/// A second instance destroys the existing one's component and registers itself.
 	/// </summary>
 	void Awake () {
 		if (I != null) {
 			Destroy (I);
+			I = this;
 		} else {
 			I = this;
 		}

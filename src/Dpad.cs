@@ -9,9 +9,9 @@ public class Dpad: MonoBehaviour {
 
 	void Awake() {
 		if (I != null) {
-			// A second instance destroys the existing one's component and does not register
-			// itself.
+			// A second instance destroys the existing one's component and registers itself.
 			Destroy (I);
+			I = this;
 		}
 		else {
 			I = this;

@@ -244,6 +244,8 @@ public class Player : MonoBehaviour {
                     moving = Move (trans.position + velocity, rot); //Start Moving 
 					
 					velocity = touchVec3Ar[0];
+				} else {
+					withinFloor = false;
 				}
 			} 
 		}

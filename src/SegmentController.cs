@@ -84,11 +84,11 @@ public class SegmentController : MonoBehaviour {
 	        }
 
             duration = interval;
-            while (duration > 0)
+            do
             {
                 yield return fixedUpdate;
                 duration -= Time.fixedDeltaTime;
-            }
+            } while (duration > 0);
 		}
     }
 }

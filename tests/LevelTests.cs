@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -95,6 +96,17 @@ public class LevelTests : IDisposable {
 		Example.Run("r");
 		Assert.NotSame(scene, Example.scene);
 		Assert.Equal(0, Example.scene.attempts);
+
+		// An unset interval fires on every fixed step; a hang fails here after five seconds.
+		AudioSource blast = null;
+		foreach (Transform segment in Example.scene.platforms.transform) {
+			segment.GetComponent<SegmentController>().interval = 0;
+			blast = segment.GetComponent<AudioSource>();
+		}
+		Assert.True(Task.Run(() => Example.Run("wait 3.5")).Wait(5000));
+		blast.Stop();
+		Example.Run("wait 0.05");
+		Assert.True(blast.isPlaying);
 	}
 
 	[Fact]
