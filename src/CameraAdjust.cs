@@ -101,7 +101,7 @@ public class CameraAdjust : MonoBehaviour { //for a cozy environment and better 
 		}
 		if(yMax <= yMin) {
 			yMax = yMin = Boundary.position.y;
-			y = Boundary.position.y + offsetY;;
+			y = Boundary.position.y + offsetY;
 		}
 		startingPosition = new Vector3 (x, y, trans.position.z); 
 		trans.position = startingPosition;
@@ -151,7 +151,7 @@ public class CameraAdjust : MonoBehaviour { //for a cozy environment and better 
 		}
 		if(yMax <= yMin) {
 			yMax = yMin = Boundary.position.y;
-			y = Boundary.position.y + offsetY;;
+			y = Boundary.position.y + offsetY;
 		}
 		trans.position = new Vector3 (x, y,trans.position.z);
 		// The requested value is stored, not the one after the minimum size clamp.
@@ -224,15 +224,13 @@ public class CameraAdjust : MonoBehaviour { //for a cozy environment and better 
 	// async method to move the camera
 	IEnumerator MoveRoutine2(EndCutscene x) {
 		moving = true;
-		float distance = Vector3.Distance(trans.position, toFollow);
-		float sqrRemainingDistance = (trans.position - toFollow).magnitude;
+		float remainingDistance = (trans.position - toFollow).magnitude;
 		// Tests full 3D distance, as this move also closes the depth pull-back.
-		while (sqrRemainingDistance > errorMargin) { //while my position is not close enough to my target
+		while (remainingDistance > errorMargin) { //while my position is not close enough to my target
 			float distCovered = (Time.time - startTime) * (speed * journeyLength * Time.deltaTime); //calculate the distance
 			float fracJourney = distCovered * iJourneyLength; //a amount between 0 and 1 that indicates how much of the journey is covered
 			trans.position = Vector3.Lerp(trans.position, toFollow, fracJourney); //lerp the position
-			distance = Vector3.Distance(trans.position, toFollow);
-			sqrRemainingDistance = (trans.position - toFollow).magnitude;
+			remainingDistance = (trans.position - toFollow).magnitude;
 			yield return null;
 		}
 		trans.position = toFollow; //at the end, update the position
