@@ -236,7 +236,6 @@ public class Player : MonoBehaviour {
                 if (controller2D.VerticalCollisions(velocity) && controller2D.HorizontalCollisions(velocity)) { //Collisions with floor ahead
 					withinFloor = true;
 
-                    float angleDifference = (Mathf.Abs(rot.eulerAngles.z - trans.eulerAngles.z));
 					movingForward = true;
 					
                     // moving stays true until SmoothMovement finishes, which blocks new moves.
@@ -288,16 +287,15 @@ public class Player : MonoBehaviour {
 	IEnumerator SmoothMovement (Vector3 end, Quaternion localRot) {
 		//Using a while loop to move over multiple frames
 		float sqrRemainingDistance = (this.transform.position - end).sqrMagnitude;
-		float originalTime = Time.time;
 		// The turn speed scales with the angle. A 90-degree turn gives 405 deg/s and finishes in
 		// about 0.22 s, inside the 0.25 s move.
-		float distance = Mathf.Abs (Mathf.DeltaAngle(trans.eulerAngles.z, localRot.eulerAngles.z))*4.5f;
+		float turnSpeed = Mathf.Abs (Mathf.DeltaAngle(trans.eulerAngles.z, localRot.eulerAngles.z))*4.5f;
 		cam.moveCamera(end, 20f);
 
 		// MoveTowards never overshoots, so the loop ends exactly at end.
 		while (sqrRemainingDistance > float.Epsilon) {
 			Vector3 newPosition = Vector3.MoveTowards (trans.position, end, inverseMoveTime * Time.deltaTime);
-			this.transform.rotation = Quaternion.RotateTowards(trans.rotation, localRot, Time.deltaTime *distance);
+			this.transform.rotation = Quaternion.RotateTowards(trans.rotation, localRot, Time.deltaTime *turnSpeed);
 			trans.position = newPosition;
 			sqrRemainingDistance = (this.transform.position - end).sqrMagnitude;
 
