@@ -22,15 +22,15 @@ public class Controller2D : MonoBehaviour {
 	/// Horizontals the collisions.
 	/// </summary>
 	/// <returns><c>true</c>, if collisions was horizontaled, <c>false</c> otherwise.</returns>
-	/// <param name="Boundary">Boundary.</param>
-	public bool HorizontalCollisions(Vector3 Boundary) {
+	/// <param name="velocity">Velocity.</param>
+	public bool HorizontalCollisions(Vector3 velocity) {
 		// Origins are refreshed on every call because the player moves between checks.
 		UpdateRaycastOrigins();
 
         // Mathf.Sign returns 1 for zero, so a zero x casts from the right edge.
-        float directionX = Mathf.Sign(Boundary.x);
+        float directionX = Mathf.Sign(velocity.x);
 		// For a one-tile step, the ray length is 1 - 0.05 = 0.95.
-		float rayLength = Mathf.Abs (Boundary.x) - skinWidth;
+		float rayLength = Mathf.Abs (velocity.x) - skinWidth;
 
 		Vector2 rayOrigin = (directionX == -1) ? raycastOrigins.left : raycastOrigins.right;
 
@@ -46,14 +46,14 @@ public class Controller2D : MonoBehaviour {
 	/// Verticalies the collisions.
 	/// </summary>
 	/// <returns><c>true</c>, if collisions was verticaled, <c>false</c> otherwise.</returns>
-	/// <param name="Boundary">Boundary.</param>
-	public bool VerticalCollisions(Vector3 Boundary) {
+	/// <param name="velocity">Velocity.</param>
+	public bool VerticalCollisions(Vector3 velocity) {
 		UpdateRaycastOrigins();
 		
-		float directionY = Mathf.Sign (Boundary.y);
+		float directionY = Mathf.Sign (velocity.y);
 
         // The ray length is 0.95 for a one-tile step, and a zero y casts upward.
-        float rayLength = Mathf.Abs(Boundary.y) - skinWidth;
+        float rayLength = Mathf.Abs(velocity.y) - skinWidth;
 
         Vector2 rayOrigin = (directionY == -1) ? raycastOrigins.bottom : raycastOrigins.top;
 
