@@ -70,9 +70,9 @@ public class TouchGestures : MonoBehaviour {
                 float dx = inputTouch.position.x - initialT[inputTouch.fingerId].x;
                 // The start values come from the Began phase of the same fingerId on an earlier
                 // call. They are only recorded if TouchDetect runs every frame.
-                float deltaX = Mathf.Sign(dx);
+                float directionX = Mathf.Sign(dx);
                 float dy = inputTouch.position.y - initialT[inputTouch.fingerId].y;
-                float deltaY = Mathf.Sign(dy);
+                float directionY = Mathf.Sign(dy);
                 // distance is the length of the touch
                 float distance = Mathf.Sqrt(Mathf.Pow((inputTouch.position.x - initialT[inputTouch.fingerId].x), 2) +
                     Mathf.Pow((inputTouch.position.y - initialT[inputTouch.fingerId].y), 2));
@@ -88,12 +88,12 @@ public class TouchGestures : MonoBehaviour {
                         if (Mathf.Abs(dx) >= Mathf.Abs (dy))
                         {
                             // Ties go to horizontal, and a zero dx counts as right.
-                            return deltaX == 1 ? 1 : 3;
+                            return directionX == 1 ? 1 : 3;
                         }
                         else
                         {
                             // 2 is up and 4 is down.
-                            return deltaY == 1 ? 2 : 4;
+                            return directionY == 1 ? 2 : 4;
                         }
                     }
                 }  else

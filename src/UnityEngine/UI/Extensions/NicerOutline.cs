@@ -69,9 +69,9 @@ namespace UnityEngine.UI.Extensions
 		protected void ApplyShadow(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
 		{
 			UIVertex vt;
-			var neededCpacity = verts.Count * 2;
-			if (verts.Capacity < neededCpacity)
-				verts.Capacity = neededCpacity;
+			var neededCapacity = verts.Count * 2;
+			if (verts.Capacity < neededCapacity)
+				verts.Capacity = neededCapacity;
 			
 			for (int i = start; i < end; ++i)
 			{
